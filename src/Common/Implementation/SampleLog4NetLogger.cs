@@ -8,7 +8,7 @@ using log4net.Util;
 
 namespace Common.Implementation
 {
-    public class SampleLog4NetLogger : ILogger
+    public class SampleLog4NetLogger : Common.Contract.ILogger
     {
         private static SampleLog4NetLogger thisLogger;
         public static SampleLog4NetLogger Current
