@@ -74,6 +74,9 @@ public class SampleLog4NetLoggerTests
         Assert.All(events, e => Assert.Equal("ann", e.Properties["user"]));
         Assert.False(properties.ContainsKey("NDC"));
         Assert.Equal(0, ThreadContext.Stacks["NDC"].Count);
+
+        log.Info("after");
+        Assert.Null(Appender.PopAllEvents().Single().Properties["user"]);
     }
 
     [Fact]

@@ -110,9 +110,16 @@ namespace Common.Implementation
 
             using (ThreadContext.Stacks[NestedDiagnosticContext].Push(contextDetail))
             {
-                foreach (var item in logActions)
+                try
                 {
-                    item();
+                    foreach (var item in logActions)
+                    {
+                        item();
+                    }
+                }
+                finally
+                {
+                    properties.ForEach(x => ThreadContext.Properties.Remove(x.Key));
                 }
             }
         }
