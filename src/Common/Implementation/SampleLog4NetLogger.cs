@@ -94,7 +94,7 @@ namespace Common.Implementation
         private static readonly string NestedDiagnosticContext = "NDC";
 
         /// <summary>
-        /// Implemenattion of Log4Net's nested and mapped diagnostic context (NDC and MDC).
+        /// Implementation of Log4Net's nested and mapped diagnostic context (NDC and MDC).
         /// </summary>
         public void PushNestedOrMappedDiagnosticContext(string contextDetail,
             Dictionary<string, string> properties,
