@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using Common.Contract;
 using log4net;
 using log4net.Core;
-using log4net.Repository.Hierarchy;
-using log4net.Util;
 
 namespace Common.Implementation
 {
